@@ -44,7 +44,7 @@ public class GuiInventoryTradeSpecial : GuiInventory
 
         print("showItemSummary item ID: " + item.def.id);
 
-        configureActionButton("UseItem", "Use");
+        configureActionButton("PurchaseItem", "Buy");
         configureActionButton2("Link", "LINK");
         
 

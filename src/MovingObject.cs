@@ -32,6 +32,7 @@ public class MovingObject : GameBehaviourPersistent
 		myTransform = transform;
 		posStart = myTransform.position;
 		rotStart = myTransform.rotation;
+		ID = generateID();
 		
 		GameMgr.registerGameBehaviour(this);
 	}

@@ -1,0 +1,19 @@
+namespace KeyTool
+{
+	/// <summary>
+	/// A condition on saved state: the bool property of the data table saved under dataId must have
+	/// the given value.
+	/// </summary>
+	public class ConditionDef
+	{
+		public string dataId;
+		public string property;
+		public bool value = true;
+		
+		public bool isConditionMet() {
+			DataTable data;
+			GameMgr.dataTables.TryGetValue(dataId, out data);
+			return (data != null && data.getBool(property)) == value;
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace KeyTool
+{
+	/// <summary>
+	/// A set of conditions, met when all of them are.
+	/// </summary>
+	public class ConditionalDataDef
+	{
+		protected List<ConditionDef> conditions = new List<ConditionDef>();
+		
+		public void addCondition(ConditionDef cond) { conditions.Add(cond); }
+		public bool isConditionsMet() { return conditions.TrueForAll(c => c.isConditionMet()); }
+	}
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows the selected item's name and category.
+/// </summary>
+public class ItemInfoPanel : MonoBehaviour
+{
+	public static ItemInfoPanel instance;
+	public SimpleGUIElement labelName;
+	public SimpleGUIElement labelCategory;
+	
+	void Awake() {
+		instance = this;
+	}
+	
+	public void showItem(ItemInstance item) {
+		labelName.setLabelText(item.def.name);
+		labelCategory.setLabelText(item.def.category.ToString());
+		labelName.show(false);
+		labelCategory.show(false);
+	}
+	
+	public void hideItem() {
+		labelName.hide(false);
+		labelCategory.hide(false);
+	}
+	
+	public SimpleGUIElement getBottomElement() {
+		return labelCategory;
+	}
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// An element of the GUI: a label, button or list quad, with its screen rect and the screen that
+/// receives its clicks.
+/// </summary>
+public class SimpleGUIElement : MonoBehaviour
+{
+	/// <summary>
+	/// A screen rect, y down.
+	/// </summary>
+	public class Rect
+	{
+		public float left, top, height = 20;
+		public float bottom { get { return top+height; } }
+	}
+	
+	public string elemData1;
+	public string labelText;
+	public int containerOrder;
+	public bool useAutoLayout;
+	public Rect r = new Rect();
+	public GuiInventory screen;
+	public bool isVisible;
+	public bool isAnimating;
+	protected object dataObject;
+	
+	public void setLabelText(string text) { labelText = text; }
+	public object getDataObject() { return dataObject; }
+	public void setDataObject(object data) { dataObject = data; }
+	public void stopAnimation() { isAnimating = false; }
+	
+	/// <summary>
+	/// b animates the change, which this GUI does not draw.
+	/// </summary>
+	public virtual void show(bool b) { isVisible = true; }
+	public virtual void hide(bool b) { isVisible = false; }
+}
