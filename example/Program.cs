@@ -144,12 +144,20 @@ public static class Program
 		for (float t=0; t<seconds; t+=0.05f) Application.RunFrame(0.05f);
 	}
 	
+	public static void activate(Component c) {
+		c.gameObject.SendMessage("onActivate");
+	}
+	
 	public static void click(SimpleGUIElement e) {
 		SimpleGUI.instance.onClick(e);
 	}
 	
 	public static string names(Inventory inv) {
 		return string.Join(", ", inv.getAllItems().Select(i => i.def.name + (i.isStolen ? " (stolen)" : "")));
+	}
+	
+	public static string listed() {
+		return string.Join(", ", shop.myContainer.getChildren().Select(q => q.containerOrder + " " + q.labelText));
 	}
 	
 	static void say(string text) {
@@ -159,49 +167,43 @@ public static class Program
 	public static void Main() {
 		Application.LoadLevel("Dungeon");
 		buildScene();
-		Vector3 last = mover.transform.position;
-		bool moved = true;
-		for (int i=0; i<220; i++) {
-			Application.RunFrame(0.05f);
-			Vector3 pos = mover.transform.position;
-			if (moved && Vector3.Distance(pos, last) == 0)
-				say("Moving object waits at " + pos + ", facing " + mover.transform.rotation.eulerAngles + ", at " + Time.time.ToString("F2") + " s");
-			moved = Vector3.Distance(pos, last) > 0;
-			last = pos;
+		Transform t = mover.transform;
+		for (int i=0; i<4; i++) {
+			run(i == 0 ? 3.1f : 3);
+			say("Moving object at " + t.position + ", facing " + t.rotation.eulerAngles + " at " + Time.time.ToString("F1") + " s");
 		}
 		
-		chest.gameObject.SendMessage("onActivate");
-		say("Chest of a " + player.classId + " (" + chest.lootId + ") opened: shown " + loot.myContainer.isVisible + ", time scale " + Time.timeScale + ", holds " + names(loot.inventoryToDisplay));
+		activate(chest);
+		say(player.classId + "'s chest " + chest.lootId + " open " + loot.myContainer.isVisible + ", time scale " + Time.timeScale + ": " + names(loot.inventoryToDisplay));
 		click(loot.myContainer.getChildren()[0]);
 		click(elem<SimpleGUIElement>("Take", loot));
 		click(elem<SimpleGUIElement>("Close", loot));
-		say("Took one and closed: player holds " + names(player.inventory) + ", time scale " + Time.timeScale);
-		
-		potion.gameObject.SendMessage("onActivate");
-		gem.gameObject.SendMessage("onActivate");
+		say("Took one, closed; time scale " + Time.timeScale);
+		activate(potion);
+		activate(gem);
 		say("Asked: " + GuiConfirmDialog.instance.labelQuestion.labelText);
 		click(GuiConfirmDialog.instance.btnConfirm);
-		say("Took the world items: player holds " + names(player.inventory) + "; event log: " + string.Join(", ", GameEventLog.instance.entries.Select(e => e.Key)));
+		say("Player holds " + names(player.inventory));
 		
 		SimpleGUI.instance.showOnlyElementsWithTag("GuiShop");
 		run(0.1f);
-		say("Shop lists " + string.Join(", ", shop.myContainer.getChildren().Select(q => q.containerOrder + " " + q.labelText)) + "; gold " + shop.labelGold.labelText + ", armor " + shop.labelArmor.labelText);
+		say("Shop lists " + listed() + "; gold " + shop.labelGold.labelText + ", armor " + shop.labelArmor.labelText);
 		click(shop.myContainer.getChildren()[1]);
 		click(shop.btnAction);
 		click(GuiConfirmDialog.instance.btnConfirm);
-		say("Bought " + ItemInfoPanel.instance.labelName.labelText + ": player holds " + names(player.inventory) + "; shop holds " + names(shop.shopInventory));
+		say("Bought: player holds " + names(player.inventory) + "; shop holds " + names(shop.shopInventory));
 		
-		lightMgr.setLightMode(LightMgr.WorldLightMode.INDOOR);
-		say("Indoor: lights on " + string.Join(", ", lightMgr.outdoorLights.Select(l => l.enabled)));
-		lightMgr.setLightMode(LightMgr.WorldLightMode.OUTDOOR);
-		say("Outdoor: " + string.Join(", ", lightMgr.outdoorLights.Select(l => l.enabled + " mask " + l.cullingMask.ToString("X"))) + ", fog " + RenderSettings.fogDensity);
+		foreach (LightMgr.WorldLightMode mode in new[] { LightMgr.WorldLightMode.INDOOR, LightMgr.WorldLightMode.OUTDOOR }) {
+			lightMgr.setLightMode(mode);
+			say(mode + ": " + string.Join(", ", lightMgr.outdoorLights.Select(l => l.enabled + " mask " + l.cullingMask.ToString("X"))) + ", fog " + RenderSettings.fog);
+		}
 		
 		region.gameObject.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
 		run(1);
 		say("Map of " + PlayerDataMgr.instance.mapScene + ", region " + region.groupId + ", at " + PlayerDataMgr.instance.mapPos.x + ", " + PlayerDataMgr.instance.mapPos.y);
 		
-		last = mover.transform.position;
+		Vector3 last = t.position;
 		visitTown();
-		say("Back in the Dungeon: chest holds " + names(chest.GetComponent<Inventory>()) + "; potion shown " + potion.gameObject.activeSelf + ", gem shown " + gem.gameObject.activeSelf + "; moving object left at " + last + ", goes on from " + mover.transform.position);
+		say("Back: chest " + names(chest.GetComponent<Inventory>()) + "; potion shown " + potion.gameObject.activeSelf + ", gem shown " + gem.gameObject.activeSelf + "; moving object left at " + last + ", goes on from " + mover.transform.position);
 	}
 }

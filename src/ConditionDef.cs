@@ -1,8 +1,7 @@
 namespace KeyTool
 {
 	/// <summary>
-	/// A condition on saved state: the bool property of the data table saved under dataId must have
-	/// the given value.
+	/// A condition on saved state: the bool property of the table saved under dataId has the value.
 	/// </summary>
 	public class ConditionDef
 	{

@@ -2,9 +2,6 @@ using System.Collections.Generic;
 
 namespace KeyTool
 {
-	/// <summary>
-	/// A set of conditions, met when all of them are.
-	/// </summary>
 	public class ConditionalDataDef
 	{
 		protected List<ConditionDef> conditions = new List<ConditionDef>();

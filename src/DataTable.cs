@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace KeyTool
 {
-	/// <summary>
-	/// Saved values of one object, by key. A table that is not persistent is dropped on scene change.
-	/// </summary>
 	public class DataTable
 	{
 		public bool persistent = true;

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// A character: its inventory, class, faction and armor.
-/// </summary>
 public class GameActor : MonoBehaviour
 {
 	public string classId;

@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace KeyTool
 {
-	/// <summary>
-	/// A behaviour that the game manager initialises in levels, saves and tells of scene changes.
-	/// </summary>
 	public class GameBehaviour : MonoBehaviour
 	{
 		public enum InitLevel { ONE, TWO, THREE };

@@ -18,9 +18,7 @@ namespace KeyTool
 			return ID != null && GameMgr.dataTables.ContainsKey(ID);
 		}
 		
-		/// <summary>
-		/// The table kept under ID, made when missing; null without an ID.
-		/// </summary>
+		// The table kept under ID, made when missing; null without an ID.
 		public DataTable getDataTable() {
 			if (ID == null) return null;
 			if (!hasDataTable()) GameMgr.dataTables[ID] = new DataTable();

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// The on-screen log of game events, each a text and an icon.
-/// </summary>
 public class GameEventLog : MonoBehaviour
 {
 	public static GameEventLog instance;

@@ -22,7 +22,7 @@ public class GameMgr : MonoBehaviour
 	}
 	
 	void Start() {
-		foreach (GameBehaviour.InitLevel level in new[] { GameBehaviour.InitLevel.ONE, GameBehaviour.InitLevel.TWO, GameBehaviour.InitLevel.THREE }) {
+		for (GameBehaviour.InitLevel level = GameBehaviour.InitLevel.ONE; level <= GameBehaviour.InitLevel.THREE; level++) {
 			foreach (GameBehaviour b in behaviours.ToList()) b.onGameInit(level);
 		}
 	}
@@ -31,10 +31,8 @@ public class GameMgr : MonoBehaviour
 		foreach (GameBehaviour b in behaviours) b.onGameSave();
 	}
 	
-	/// <summary>
-	/// Saves, tells each behaviour, drops the tables that are not persistent and loads the scene;
-	/// the host then builds it.
-	/// </summary>
+	// Saves, tells each behaviour, drops the tables that are not persistent and loads the scene;
+	// the host then builds it.
 	public void changeScene(string levelName) {
 		saveGame();
 		foreach (GameBehaviour b in behaviours) b.onSceneChange();

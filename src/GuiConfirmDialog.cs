@@ -13,9 +13,7 @@ public class GuiConfirmDialog : SimpleGUIContainer
 		instance = this;
 	}
 	
-	/// <summary>
-	/// b and the time are for animation, which this GUI does not draw.
-	/// </summary>
+	// b and the time are for animation, which this GUI does not draw.
 	public void showConfirmDialog(GuiInventory target, bool b, string text, object data, string confirmCmd, string cancelCmd, float time) {
 		labelQuestion.setLabelText(text);
 		configureButton(btnConfirm, target, data, confirmCmd);

@@ -16,9 +16,7 @@ public class GuiInventory : MonoBehaviour
 	public SimpleGUIElement labelGold;
 	public SimpleGUIElement labelArmor;
 	public AudioClip clipSelect;
-	/// <summary>
-	/// The category or, when filterIsSlot, the slot listed; -1 lists all.
-	/// </summary>
+	// The category or, when filterIsSlot, the slot listed; -1 lists all.
 	public int filterCategory = -1;
 	public bool filterIsSlot;
 	
@@ -41,9 +39,7 @@ public class GuiInventory : MonoBehaviour
 		inventoryToDisplay = inv;
 	}
 	
-	/// <summary>
-	/// A click: a quad of the list becomes the selection, any other element is an event.
-	/// </summary>
+	// A click: a quad of the list becomes the selection, any other element is an event.
 	public void onClick(SimpleGUIElement elem) {
 		if (myContainer.getChildren().Contains(elem)) {
 			currentSelection = elem;
@@ -67,17 +63,13 @@ public class GuiInventory : MonoBehaviour
 		onSetFilterCategory(cat, filterIsSlot);
 	}
 	
-	/// <summary>
-	/// The filter buttons send their clicks to this screen.
-	/// </summary>
+	// The filter buttons send their clicks to this screen.
 	protected void configFilterTarget() {
 		if (filterContainer == null) return;
 		foreach (SimpleGUIElement elem in filterContainer.getChildren()) elem.screen = this;
 	}
 	
-	/// <summary>
-	/// The filter button whose elemData1 is the filter category becomes the active one.
-	/// </summary>
+	// The filter button whose elemData1 is the filter category becomes the active one.
 	protected void updateActiveFilterElement() {
 		activeFilterElement = filterContainer.getChildren().Find(e => e.elemData1 == filterCategory.ToString());
 	}
@@ -95,9 +87,6 @@ public class GuiInventory : MonoBehaviour
 		onRefreshContents();
 	}
 	
-	/// <summary>
-	/// Empties the list; its quads are reused by getNextQuad.
-	/// </summary>
 	protected void reset() {
 		quadIndex = 0;
 		myContainer.clearChildren(false, transform);

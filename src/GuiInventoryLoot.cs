@@ -1,9 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// The loot screen: a container's items, taken one by one, and the confirmation of taking an item
-/// in the world.
-/// </summary>
 public class GuiInventoryLoot : GuiInventory
 {
 	public static GuiInventoryLoot instanceLoot;

@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using KeyTool;
 
-/// <summary>
-/// Gold and items held by an actor, a chest or a shop.
-/// </summary>
 public class Inventory : MonoBehaviour
 {
 	public enum EquipSlot { NONE, HAND, BODY, HEAD };

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// An item's definition, read from StreamingAssets/items.txt.
-/// </summary>
 public class ItemDef
 {
 	public enum ItemCategory { WEAPON, ARMOR, CONSUMABLE, MISC };
@@ -13,9 +10,7 @@ public class ItemDef
 	public Inventory.EquipSlot slot;
 	public bool hasGuiPrefab;
 	
-	/// <summary>
-	/// The icon art is missing: a blank placeholder named after the item.
-	/// </summary>
+	// The icon art is missing: a blank placeholder named after the item.
 	public Texture getGuiIconTexture() {
 		Texture icon = new Texture();
 		icon.name = id;

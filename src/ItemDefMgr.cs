@@ -9,20 +9,15 @@ public class ItemDefMgr
 	protected static Dictionary<string, ItemDef> defs;
 	
 	public static ItemDef getItemDef(string id) {
-		if (defs == null) {
-			defs = new Dictionary<string, ItemDef>();
-			foreach (string[] f in Util.readDataFile("items.txt")) {
-				ItemDef def = new ItemDef();
-				def.id = f[0];
-				def.name = f[1];
-				def.category = Enum.Parse<ItemDef.ItemCategory>(f[2]);
-				def.slot = Enum.Parse<Inventory.EquipSlot>(f[3]);
-				def.hasGuiPrefab = f[4] == "1";
-				defs[def.id] = def;
-			}
-		}
-		ItemDef itemDef;
-		defs.TryGetValue(id, out itemDef);
-		return itemDef;
+		if (defs == null) defs = Util.readDataFile("items.txt", f => {
+			ItemDef def = new ItemDef();
+			def.id = f[0];
+			def.name = f[1];
+			def.category = Enum.Parse<ItemDef.ItemCategory>(f[2]);
+			def.slot = Enum.Parse<Inventory.EquipSlot>(f[3]);
+			def.hasGuiPrefab = f[4] == "1";
+			return def;
+		});
+		return defs.GetValueOrDefault(id);
 	}
 }

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Shows the selected item's name and category.
-/// </summary>
 public class ItemInfoPanel : MonoBehaviour
 {
 	public static ItemInfoPanel instance;

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 
-/// <summary>
-/// One item held in an inventory.
-/// </summary>
 public class ItemInstance
 {
 	public ItemDef def;

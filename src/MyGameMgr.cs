@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// This game's manager: its layers, log channel, GUI tags, lights, sounds and fog.
-/// </summary>
 public class MyGameMgr : GameMgr
 {
 	public const int LAYER_ACTIVATABLE = 8;
@@ -15,8 +12,6 @@ public class MyGameMgr : GameMgr
 	
 	public Light[] specialLights;
 	public AudioClip clipTake;
-	public Color fogColor = new Color(0.5f, 0.5f, 0.6f, 1);
-	public float fogDensity = 0.01f;
 	
 	public static MyGameMgr getInstance() {
 		return (MyGameMgr)instance;
@@ -24,8 +19,8 @@ public class MyGameMgr : GameMgr
 	
 	public void applyDefaultFog() {
 		RenderSettings.fog = true;
-		RenderSettings.fogColor = fogColor;
-		RenderSettings.fogDensity = fogDensity;
+		RenderSettings.fogColor = new Color(0.5f, 0.5f, 0.6f, 1);
+		RenderSettings.fogDensity = 0.01f;
 	}
 	
 	public void showMessage(string text) {

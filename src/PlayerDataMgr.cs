@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// The player's data: the scene of the map shown and the position on it.
-/// </summary>
 public class PlayerDataMgr : MonoBehaviour
 {
 	public static PlayerDataMgr instance;

@@ -20,9 +20,6 @@ public class SimpleGUI : MonoBehaviour
 		timeLastReal = Time.realtimeSinceStartup;
 	}
 	
-	/// <summary>
-	/// Shows the screens whose object has the tag and hides the others.
-	/// </summary>
 	public void showOnlyElementsWithTag(string tag) {
 		foreach (SimpleGUIContainer screen in screens) {
 			if (screen.gameObject.tag == tag) {
@@ -33,9 +30,7 @@ public class SimpleGUI : MonoBehaviour
 		}
 	}
 	
-	/// <summary>
-	/// A click on an element; a button of the confirm dialog also closes the dialog.
-	/// </summary>
+	// A click on an element; a button of the confirm dialog also closes the dialog.
 	public void onClick(SimpleGUIElement elem) {
 		GuiConfirmDialog dialog = GuiConfirmDialog.instance;
 		if (elem == dialog.btnConfirm || elem == dialog.btnCancel) dialog.hide(false);

@@ -13,18 +13,14 @@ public class SimpleGUIContainer : SimpleGUIElement
 	public List<SimpleGUIElement> getChildren() { return children; }
 	public void addChildElement(SimpleGUIElement elem) { children.Add(elem); }
 	
-	/// <summary>
-	/// The children leave this container; the GUI keeps no object tree, so the new parent is not kept.
-	/// </summary>
+	// The children leave this container; the GUI keeps no object tree, so the new parent is not kept.
 	public void clearChildren(bool b, Transform parent) { children.Clear(); }
 	
 	public void clearSelection() {
 		foreach (SimpleGUIElement elem in children) elem.stopAnimation();
 	}
 	
-	/// <summary>
-	/// Places the auto-layout children in containerOrder, one under another from the top-left.
-	/// </summary>
+	// Places the auto-layout children in containerOrder, one under another from the top-left.
 	public void layout() {
 		float top = r.top;
 		foreach (SimpleGUIElement elem in children.Where(c => c.useAutoLayout).OrderBy(c => c.containerOrder)) {
@@ -34,9 +30,7 @@ public class SimpleGUIContainer : SimpleGUIElement
 		}
 	}
 	
-	/// <summary>
-	/// Moves the container's top-left there, and its children with it.
-	/// </summary>
+	// Moves the container's top-left there, and its children with it.
 	public void setPositionScreenAbsolute(Vector2 pos) {
 		foreach (SimpleGUIElement elem in children) {
 			elem.r.left += pos.x-r.left;
@@ -47,15 +41,13 @@ public class SimpleGUIContainer : SimpleGUIElement
 	}
 	
 	public override void show(bool b) {
-		GuiInventory inv = GetComponent<GuiInventory>();
-		if (inv != null) inv.preShowContents(this);
+		GetComponent<GuiInventory>()?.preShowContents(this);
 		base.show(b);
-		if (inv != null) inv.postShowContents(this);
+		GetComponent<GuiInventory>()?.postShowContents(this);
 	}
 	
 	public override void hide(bool b) {
-		GuiInventory inv = GetComponent<GuiInventory>();
-		if (inv != null) inv.preHideContents(this);
+		GetComponent<GuiInventory>()?.preHideContents(this);
 		base.hide(b);
 	}
 }

@@ -1,14 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// An element of the GUI: a label, button or list quad, with its screen rect and the screen that
-/// receives its clicks.
+/// A label, button or list quad, with its screen rect and the screen that receives its clicks.
 /// </summary>
 public class SimpleGUIElement : MonoBehaviour
 {
-	/// <summary>
-	/// A screen rect, y down.
-	/// </summary>
+	// A screen rect, y down.
 	public class Rect
 	{
 		public float left, top, height = 20;
@@ -30,9 +27,7 @@ public class SimpleGUIElement : MonoBehaviour
 	public void setDataObject(object data) { dataObject = data; }
 	public void stopAnimation() { isAnimating = false; }
 	
-	/// <summary>
-	/// b animates the change, which this GUI does not draw.
-	/// </summary>
+	// b animates the change, which this GUI does not draw.
 	public virtual void show(bool b) { isVisible = true; }
 	public virtual void hide(bool b) { isVisible = false; }
 }

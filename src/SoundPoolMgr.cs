@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Plays clips at objects that have no AudioSource of their own, through the AudioSource on its own object.
-/// </summary>
 public class SoundPoolMgr : MonoBehaviour
 {
 	public static SoundPoolMgr instance;

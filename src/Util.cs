@@ -6,9 +6,7 @@ using UnityEngine;
 
 public class Util
 {
-	/// <summary>
-	/// Sorts the list in place; items that compare equal keep their order.
-	/// </summary>
+	// Sorts the list in place; items that compare equal keep their order.
 	public static void InsertionSort<T>(List<T> list, Comparison<T> compare) {
 		for (int i=1; i<list.Count; i++) {
 			T item = list[i];
@@ -18,11 +16,9 @@ public class Util
 		}
 	}
 	
-	/// <summary>
-	/// The non-empty lines of a data file in StreamingAssets, split at ';'.
-	/// </summary>
-	public static List<string[]> readDataFile(string file) {
+	// The definitions in a data file of StreamingAssets, one a line split at ';', by their first field.
+	public static Dictionary<string, T> readDataFile<T>(string file, Func<string[], T> parse) {
 		return File.ReadAllLines(Path.Combine(Application.streamingAssetsPath, file))
-			.Where(l => l.Trim() != "").Select(l => l.Split(';')).ToList();
+			.Where(l => l.Trim() != "").Select(l => l.Split(';')).ToDictionary(f => f[0], parse);
 	}
 }
