@@ -129,8 +129,8 @@ public class LootWorld : GameBehaviourPersistent
 		}
 		
 		// take
-		ItemInstance scroll_iinst = PlayerInterface.instance.currentActor.inventory.addItemInstance(ItemDefMgr.getItemDef(itemId));
-		scroll_iinst.isStolen = isStealing;
+		ItemInstance iinst = PlayerInterface.instance.currentActor.inventory.addItemInstance(ItemDefMgr.getItemDef(itemId));
+		iinst.isStolen = isStealing;
 		ItemDef itemDef = ItemDefMgr.getItemDef(itemId);
 		GameEventLog.instance.onGameEvent(itemDef.name, itemDef.getGuiIconTexture());
 		
