@@ -101,7 +101,6 @@ public class LootWorld : GameBehaviourPersistent
 		string dialogText = string.Empty;
 		bool promptConfirm = false;
 		
-		ItemDef itemDef = ItemDefMgr.getItemDef(itemId);
 		if (isStealing) {
 			promptConfirm = true;
 			dialogText = "Steal this item?";
