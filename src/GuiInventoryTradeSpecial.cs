@@ -238,7 +238,7 @@ public class GuiInventoryTradeSpecial : GuiInventory
             }
             else
             {
-                UnityEngine.Color c = Color.Lerp(Color.white, Color.red, Mathf.PingPong(Time.realtimeSinceStartup, 1.0f));
+                Color c = Color.Lerp(Color.white, Color.red, Mathf.PingPong(Time.realtimeSinceStartup, 1.0f));
                 elemFlash.setColor(c);
                  elemFlash.updateColors();
                 
