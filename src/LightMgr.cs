@@ -4,7 +4,7 @@ using UnityEngine;
 using KeyTool;
 
 /// <summary>
-/// Manages lighting, primarily swithcing between indoor and outdoor mode 
+/// Manages lighting, primarily switching between indoor and outdoor mode 
 /// </summary>
 public class LightMgr : MonoBehaviour
 {
